@@ -1,0 +1,316 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Text;
+using Model;
+using DAL;
+using System.DirectoryServices;
+using Common;
+using System.Diagnostics;
+
+namespace BLL
+{
+    /// <summary>
+    ///  ,返回站点列表业务处理类
+    /// </summary>
+    public class GetSysClass
+    {
+
+        private PublicClass pc = new PublicClass();
+
+        /// <summary>
+        /// 返回站点列表验证
+        /// </summary>
+        /// <returns></returns>
+        public static List<T_SystemSet> GetSysData()
+        {
+
+
+            try
+            {
+                T_SystemSet sys = BLLSystemSetClass.GetEntityByID("sys1001");
+                List<T_SystemSet> listsys = new List<T_SystemSet>();
+                listsys.Add(sys);
+
+                return listsys;
+            }
+            catch (Exception e)
+            {
+                PublicClass.log("返回站点列表时：" + e.Message);
+                return null;
+
+            }
+
+
+
+
+
+        }
+
+        /// <summary>
+        /// sytSet中读取access secret
+        /// </summary>
+        /// <returns></returns>
+        public static string readBindUser()
+        {
+            string acessPwd = "";
+            try
+            {
+                T_SystemSet sys = BLLSystemSetClass.GetEntityByID("sys1001");
+                if (!string.IsNullOrEmpty(sys.sys_access) && !string.IsNullOrEmpty(sys.sys_secret) && !string.IsNullOrEmpty(sys.clouduname))
+                {
+                    acessPwd = sys.sys_access + ";" + sys.sys_secret + ";"+sys.clouduname;
+                }
+            }
+            catch
+            { }
+            return acessPwd;
+        }
+
+
+        public static string ReplaceFile(string filename, string newfilepath)
+        {
+            PublicClass.setClick(2, 10);
+            try
+            {
+                string path = "";
+                PublicClass pp = new PublicClass();
+                bool k = pp.IsServiceStart("W3SVC");
+                if (k)
+                {
+                    string websiteNum = PublicClass.GetWebSiteNum(filename);
+
+                    DirectoryEntry dir = new DirectoryEntry(string.Format("IIS://localhost/w3svc/{0}", websiteNum));
+                    path = DalSiteClass.GetWebsitePhysicalPath(dir);
+                }
+                else
+                {
+                    T_Site site = BLLSiteClass.GetSiteBySName(filename);
+                    if (site != null)
+                    {
+                        path = site.sitepath;
+                    }
+                }
+
+                bool a=ZipClass.UnZip(newfilepath, path);
+
+                if (a)
+                {
+                    return "还原成功";
+                }
+                else
+                {
+                    return "还原失败";
+                }
+
+            }
+            catch (Exception e)
+            {
+                return e.Message;
+            }
+
+        }
+
+        public static Boolean Islogin()
+        {
+            try
+            {
+                T_SystemSet sys = BLLSystemSetClass.GetEntityByID("sys1001");
+                if (sys != null)
+                {
+                    if (!string.IsNullOrEmpty(sys.sys_access) && !string.IsNullOrEmpty(sys.sys_secret) && !string.IsNullOrEmpty(sys.clouduname))
+                    {
+                        if (!string.IsNullOrEmpty(sys.cloudupwd))
+                        {
+                            return true;
+                        }
+
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                PublicClass.log("获取会员信息异常：" + e.Message);
+            }
+            return false;
+        }
+
+        /// <summary>
+        /// 检测是否已开始SSL
+        /// </summary>
+        /// <param name="sitename"></param>
+        /// <param name="csitedns"></param>
+        /// <returns></returns>
+        public static string IsOpenToSSL(string sitename, string sitedns)
+        {
+            try
+            {
+                string zfdns = sitedns;
+                T_Site site = BLLSiteClass.GetSiteBySName(sitename);
+                if (site != null)
+                {
+                    if (sitedns.Contains("www."))
+                    {
+                        if (sitedns.Substring(0, 4) == "www.")
+                        {
+                            string[] tt = sitedns.Split('.');
+                            string[] nt = site.sslzsdz.Split('.');
+                            if (tt.Length > 2 && nt.Length == 3)
+                            {
+                                zfdns = zfdns.Substring(sitedns.IndexOf(".") + 1);
+                            }
+                        }
+                    }
+                    if (!string.IsNullOrEmpty(site.sslzsdz) && (site.sslzsdz.Contains(sitedns) || site.sslzsdz.Contains(zfdns)))
+                    {
+                        return "true";
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                PublicClass.log("检测是否已开始SSL异常：" + e.Message.ToString());
+            }
+            return "false";
+        }
+
+        /// <summary>
+        /// 获取并打开站点管理地址
+        /// </summary>
+        /// <returns></returns>
+        public static string getUrl()
+        {
+            string url = "javascript:void(0);";
+            bool flag = PublicClass.GetSiteEnavaible("ServerHelper");
+            if (!flag)
+            {
+                T_SystemSet sys = BLLSystemSetClass.GetEntityByID("sys1001");
+                if (sys != null)
+                {
+                    string sys_serdns = sys.sys_serdns;//注册站点域名ServerHelper
+                    string sys_serip = sys.sys_serip;//注册站点地址IP
+                    string sys_serport = sys.sys_serport;//注册站点端口
+                    if (!string.IsNullOrEmpty(sys_serdns))
+                    {
+                        url = "http://" + sys_serdns + ":" + sys_serport;
+                    }
+                    else if (!string.IsNullOrEmpty(sys_serip))
+                    {
+                        url = "http://" + sys_serip + ":" + sys_serport;
+                    }
+                    else {
+                        url = "http://localhost:" + sys.sys_serport;
+                    }
+                    Process.Start(url);
+                }
+            }
+            return url;
+        }
+
+        /// <summary>
+        /// 验证
+        /// </summary>
+        /// <returns></returns>
+        public static string UserIsExists()
+        {
+            T_SystemSet sys = BLLSystemSetClass.GetEntityByID("sys1001");
+            string acess = "";
+            string secret = "";
+            if (!string.IsNullOrEmpty(sys.sys_access) && !string.IsNullOrEmpty(sys.sys_secret) && !string.IsNullOrEmpty(sys.clouduname))
+            {
+                acess = sys.sys_access;
+                secret = sys.sys_secret;
+            }
+
+
+
+            acess = System.Web.HttpUtility.UrlEncode(acess);
+            secret = System.Web.HttpUtility.UrlEncode(secret);
+
+            string url = string.Format("http://cloudstorageapi.example/storage/cloudstorage/checkKey");
+            string paramator = String.Format("acccessKey={0}&&secretKey={1}", acess, secret);
+            string so = PublicClass.PostRequest(url, paramator, 5000, System.Text.Encoding.UTF8, System.Text.Encoding.UTF8);
+            if (!string.IsNullOrEmpty(so))
+            {
+                ResultObject result = (ResultObject)Newtonsoft.Json.JavaScriptConvert.DeserializeObject(so, typeof(ResultObject));
+                if (result.result == "0")
+                {
+                    return "验证成功";
+                }
+                else
+                {
+                    return "验证失败";
+                }
+            }
+            else
+            {
+                return "请求云存储超时";
+            }
+
+        }
+
+        public static string getBkt(string db)
+        {
+            string acesCode = null;
+            string secret = null;
+            string bucket = null;
+            try
+            {
+                string sys = readBindUser();
+                string[] abcd = sys.Split(';');
+                if (abcd == null)
+                {
+                    return "";
+                }
+                else
+                {
+                    acesCode = abcd[0];
+                    secret = abcd[1];
+                    bucket = abcd[2];
+                }
+
+            }
+            catch (Exception)
+            {
+                return "";
+            }
+            string a = UserIsExists();
+            if (a == "验证成功")
+            {
+                string dirs = "";
+                string aa2 = CloudUtil.webBackup(acesCode, secret, bucket);
+                string all = CloudUtil.getAllFile(acesCode, secret, aa2, db + "数据库备份");
+                if (string.IsNullOrEmpty(aa2))
+                {
+                    return "";
+                }
+
+                if (all != null)
+                {
+                    if (all.IndexOf("获取失败") < 0)
+                    {
+
+                        string[] moreFile = all.Split(';');
+
+                        foreach (string path in moreFile)
+                        {
+                            string bath = path;
+                            string bt = bath.Substring(bath.IndexOf("/") + 1);
+                            dirs += bt + ";";
+                        }
+                        dirs = dirs.Substring(0, dirs.Length - 1);
+                    }
+                }
+                return aa2 + "#" + dirs;
+            }
+            else if (a == "验证失败")
+            {
+                return "请单击用户名重新登录";
+            }
+            else
+            {
+                return "请求云存储超时";
+            }
+        }
+    }
+}
