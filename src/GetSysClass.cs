@@ -227,12 +227,12 @@ namespace BLL
             acess = System.Web.HttpUtility.UrlEncode(acess);
             secret = System.Web.HttpUtility.UrlEncode(secret);
 
-            string url = string.Format("http://cloudstorageapi.example/storage/cloudstorage/checkKey");
+            string url = string.Format("{0}/storage/cloudstorage/checkKey", CloudUtil.BaseUrl);
             string paramator = String.Format("acccessKey={0}&&secretKey={1}", acess, secret);
             string so = PublicClass.PostRequest(url, paramator, 5000, System.Text.Encoding.UTF8, System.Text.Encoding.UTF8);
             if (!string.IsNullOrEmpty(so))
             {
-                ResultObject result = (ResultObject)Newtonsoft.Json.JavaScriptConvert.DeserializeObject(so, typeof(ResultObject));
+                ResultObject result = (ResultObject)Newtonsoft.Json.JsonConvert.DeserializeObject(so, typeof(ResultObject));
                 if (result.result == "0")
                 {
                     return "验证成功";
