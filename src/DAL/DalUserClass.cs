@@ -8,6 +8,8 @@ namespace DAL
     // 用户数据访问
     public static class DalUserClass
     {
+        private const string UpdateSql = "UPDATE T_User SET uname = @p1, upwd = @p2, username = @p3, upost = @p4, slxz = @p5, sitenum = @p6, dbnum = @p7, ftpnum = @p8 WHERE id = @p0";
+
         public static T_User GetEntity(string loginKey, string passWord)
         {
             return SqlHelper.First<T_User>(SqlHelper.Query("SELECT * FROM T_User WHERE uname = @p0 AND upwd = @p1", loginKey, passWord));
@@ -36,12 +38,12 @@ namespace DAL
             {
                 return SqlHelper.Execute("INSERT INTO T_User (uname, upwd, username, upost, slxz, sitenum, dbnum, ftpnum) VALUES (@p0, @p1, @p2, @p3, @p4, @p5, @p6, @p7)", values.Skip(values.Length - 8).ToArray());
             }
-            return SqlHelper.Execute("UPDATE T_User SET uname = @p1, upwd = @p2, username = @p3, upost = @p4, slxz = @p5, sitenum = @p6, dbnum = @p7, ftpnum = @p8 WHERE id = @p0", values);
+            return SqlHelper.Execute(UpdateSql, values);
         }
 
         public static bool ModifyUser(T_User user)
         {
-            return GetUserByID(user.id) != null && AddUser(user.id, user.uname, user.upwd, user.username, user.upost, user.slxz, user.sitenum, user.dbnum, user.ftpnum) > 0;
+            return SqlHelper.Execute(UpdateSql, user.id, user.uname, user.upwd, user.username, user.upost, user.slxz, user.sitenum, user.dbnum, user.ftpnum) > 0;
         }
 
         public static bool DeleteUserByID(string userid)
