@@ -80,8 +80,8 @@ namespace BLL
                 {
                     string websiteNum = PublicClass.GetWebSiteNum(filename);
 
-                    DirectoryEntry dir = new DirectoryEntry(string.Format("IIS://localhost/w3svc/{0}", websiteNum));
-                    path = DalSiteClass.GetWebsitePhysicalPath(dir);
+                    using (DirectoryEntry dir = new DirectoryEntry(string.Format("IIS://localhost/w3svc/{0}", websiteNum)))
+                        path = DalSiteClass.GetWebsitePhysicalPath(dir);
                 }
                 else
                 {

@@ -10,7 +10,7 @@ namespace Common
     {
         public static string BaseUrl
         {
-            get { return ConfigurationManager.AppSettings["CloudStorageUrl"] ?? "http://cloudstorageapi.example"; }
+            get { return ConfigurationManager.AppSettings["CloudStorageUrl"] ?? "https://cloudstorageapi.example"; }
         }
 
         // 该 bucket 的网站备份目录名，失败返回空串
