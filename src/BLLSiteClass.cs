@@ -93,8 +93,7 @@ namespace BLL
         {
             try
             {
-                bool flag = DalSiteClass.GetSiteBySiteName(sitename);
-                if (flag)
+                if (DalSiteClass.GetSiteBySiteName(sitename))
                 {
                     return DalSiteClass.ModifySite(siteid, sitename, siteport, sitedns, sitednslist, sitepath
                          , sitestate, isicc, iccs, bucekt, htapath, closet, ftptype, ftppwd, phpver,

@@ -16,8 +16,6 @@ namespace BLL
     public class GetSysClass
     {
 
-        private PublicClass pc = new PublicClass();
-
         /// <summary>
         /// 返回站点列表验证
         /// </summary>
@@ -74,9 +72,7 @@ namespace BLL
             try
             {
                 string path = "";
-                PublicClass pp = new PublicClass();
-                bool k = pp.IsServiceStart("W3SVC");
-                if (k)
+                if (new PublicClass().IsServiceStart("W3SVC"))
                 {
                     string websiteNum = PublicClass.GetWebSiteNum(filename);
 
@@ -92,9 +88,7 @@ namespace BLL
                     }
                 }
 
-                bool a=ZipClass.UnZip(newfilepath, path);
-
-                if (a)
+                if (ZipClass.UnZip(newfilepath, path))
                 {
                     return "还原成功";
                 }
@@ -169,7 +163,7 @@ namespace BLL
             }
             catch (Exception e)
             {
-                PublicClass.log("检测是否已开始SSL异常：" + e.Message.ToString());
+                PublicClass.log("检测是否已开始SSL异常：" + e.Message);
             }
             return "false";
         }
@@ -181,8 +175,7 @@ namespace BLL
         public static string getUrl()
         {
             string url = "javascript:void(0);";
-            bool flag = PublicClass.GetSiteEnavaible("ServerHelper");
-            if (!flag)
+            if (!PublicClass.GetSiteEnavaible("ServerHelper"))
             {
                 T_SystemSet sys = BLLSystemSetClass.GetEntityByID("sys1001");
                 if (sys != null)
@@ -232,7 +225,7 @@ namespace BLL
             string so = PublicClass.PostRequest(url, paramator, 5000, System.Text.Encoding.UTF8, System.Text.Encoding.UTF8);
             if (!string.IsNullOrEmpty(so))
             {
-                ResultObject result = (ResultObject)Newtonsoft.Json.JsonConvert.DeserializeObject(so, typeof(ResultObject));
+                ResultObject result = Newtonsoft.Json.JsonConvert.DeserializeObject<ResultObject>(so);
                 if (result.result == "0")
                 {
                     return "验证成功";
@@ -294,9 +287,7 @@ namespace BLL
 
                         foreach (string path in moreFile)
                         {
-                            string bath = path;
-                            string bt = bath.Substring(bath.IndexOf("/") + 1);
-                            dirs += bt + ";";
+                            dirs += path.Substring(path.IndexOf("/") + 1) + ";";
                         }
                         dirs = dirs.Substring(0, dirs.Length - 1);
                     }
