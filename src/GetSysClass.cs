@@ -11,7 +11,7 @@ using System.Diagnostics;
 namespace BLL
 {
     /// <summary>
-    ///  ,返回站点列表业务处理类
+    /// 返回站点列表业务处理类
     /// </summary>
     public class GetSysClass
     {
@@ -46,23 +46,23 @@ namespace BLL
         }
 
         /// <summary>
-        /// sytSet中读取access secret
+        /// T_SystemSet中读取access secret
         /// </summary>
         /// <returns></returns>
         public static string readBindUser()
         {
-            string acessPwd = "";
+            string bindUser = "";
             try
             {
                 T_SystemSet sys = BLLSystemSetClass.GetEntityByID("sys1001");
                 if (!string.IsNullOrEmpty(sys.sys_access) && !string.IsNullOrEmpty(sys.sys_secret) && !string.IsNullOrEmpty(sys.clouduname))
                 {
-                    acessPwd = sys.sys_access + ";" + sys.sys_secret + ";"+sys.clouduname;
+                    bindUser = sys.sys_access + ";" + sys.sys_secret + ";"+sys.clouduname;
                 }
             }
             catch
             { }
-            return acessPwd;
+            return bindUser;
         }
 
 
@@ -133,13 +133,13 @@ namespace BLL
         /// 检测是否已开始SSL
         /// </summary>
         /// <param name="sitename"></param>
-        /// <param name="csitedns"></param>
+        /// <param name="sitedns"></param>
         /// <returns></returns>
         public static string IsOpenToSSL(string sitename, string sitedns)
         {
             try
             {
-                string zfdns = sitedns;
+                string bareDns = sitedns;
                 T_Site site = BLLSiteClass.GetSiteBySName(sitename);
                 if (site != null)
                 {
@@ -147,15 +147,15 @@ namespace BLL
                     {
                         if (sitedns.Substring(0, 4) == "www.")
                         {
-                            string[] tt = sitedns.Split('.');
-                            string[] nt = site.sslzsdz.Split('.');
-                            if (tt.Length > 2 && nt.Length == 3)
+                            string[] dnsParts = sitedns.Split('.');
+                            string[] sslParts = site.sslzsdz.Split('.');
+                            if (dnsParts.Length > 2 && sslParts.Length == 3)
                             {
-                                zfdns = zfdns.Substring(sitedns.IndexOf(".") + 1);
+                                bareDns = bareDns.Substring(sitedns.IndexOf(".") + 1);
                             }
                         }
                     }
-                    if (!string.IsNullOrEmpty(site.sslzsdz) && (site.sslzsdz.Contains(sitedns) || site.sslzsdz.Contains(zfdns)))
+                    if (!string.IsNullOrEmpty(site.sslzsdz) && (site.sslzsdz.Contains(sitedns) || site.sslzsdz.Contains(bareDns)))
                     {
                         return "true";
                     }
@@ -207,25 +207,25 @@ namespace BLL
         public static string UserIsExists()
         {
             T_SystemSet sys = BLLSystemSetClass.GetEntityByID("sys1001");
-            string acess = "";
+            string access = "";
             string secret = "";
             if (!string.IsNullOrEmpty(sys.sys_access) && !string.IsNullOrEmpty(sys.sys_secret) && !string.IsNullOrEmpty(sys.clouduname))
             {
-                acess = sys.sys_access;
+                access = sys.sys_access;
                 secret = sys.sys_secret;
             }
 
 
 
-            acess = System.Web.HttpUtility.UrlEncode(acess);
+            access = System.Web.HttpUtility.UrlEncode(access);
             secret = System.Web.HttpUtility.UrlEncode(secret);
 
             string url = string.Format("{0}/storage/cloudstorage/checkKey", CloudUtil.BaseUrl);
-            string paramator = String.Format("acccessKey={0}&&secretKey={1}", acess, secret);
-            string so = PublicClass.PostRequest(url, paramator, 5000, System.Text.Encoding.UTF8, System.Text.Encoding.UTF8);
-            if (!string.IsNullOrEmpty(so))
+            string param = String.Format("acccessKey={0}&&secretKey={1}", access, secret);
+            string reply = PublicClass.PostRequest(url, param, 5000, System.Text.Encoding.UTF8, System.Text.Encoding.UTF8);
+            if (!string.IsNullOrEmpty(reply))
             {
-                ResultObject result = Newtonsoft.Json.JsonConvert.DeserializeObject<ResultObject>(so);
+                ResultObject result = Newtonsoft.Json.JsonConvert.DeserializeObject<ResultObject>(reply);
                 if (result.result == "0")
                 {
                     return "验证成功";
@@ -244,22 +244,22 @@ namespace BLL
 
         public static string getBkt(string db)
         {
-            string acesCode = null;
+            string access = null;
             string secret = null;
             string bucket = null;
             try
             {
-                string sys = readBindUser();
-                string[] abcd = sys.Split(';');
-                if (abcd == null)
+                string bindUser = readBindUser();
+                string[] parts = bindUser.Split(';');
+                if (parts == null)
                 {
                     return "";
                 }
                 else
                 {
-                    acesCode = abcd[0];
-                    secret = abcd[1];
-                    bucket = abcd[2];
+                    access = parts[0];
+                    secret = parts[1];
+                    bucket = parts[2];
                 }
 
             }
@@ -267,13 +267,13 @@ namespace BLL
             {
                 return "";
             }
-            string a = UserIsExists();
-            if (a == "验证成功")
+            string check = UserIsExists();
+            if (check == "验证成功")
             {
                 string dirs = "";
-                string aa2 = CloudUtil.webBackup(acesCode, secret, bucket);
-                string all = CloudUtil.getAllFile(acesCode, secret, aa2, db + "数据库备份");
-                if (string.IsNullOrEmpty(aa2))
+                string folder = CloudUtil.webBackup(access, secret, bucket);
+                string all = CloudUtil.getAllFile(access, secret, folder, db + "数据库备份");
+                if (string.IsNullOrEmpty(folder))
                 {
                     return "";
                 }
@@ -292,9 +292,9 @@ namespace BLL
                         dirs = dirs.Substring(0, dirs.Length - 1);
                     }
                 }
-                return aa2 + "#" + dirs;
+                return folder + "#" + dirs;
             }
-            else if (a == "验证失败")
+            else if (check == "验证失败")
             {
                 return "请单击用户名重新登录";
             }

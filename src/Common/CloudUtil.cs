@@ -27,8 +27,8 @@ namespace Common
 
         private static string Post(string method, string access, string secret, string more)
         {
-            string paramator = String.Format("acccessKey={0}&&secretKey={1}", WebUtility.UrlEncode(access), WebUtility.UrlEncode(secret)) + more;
-            return PublicClass.PostRequest(BaseUrl + "/storage/cloudstorage/" + method, paramator, 5000, Encoding.UTF8, Encoding.UTF8);
+            string param = String.Format("acccessKey={0}&&secretKey={1}", WebUtility.UrlEncode(access), WebUtility.UrlEncode(secret)) + more;
+            return PublicClass.PostRequest(BaseUrl + "/storage/cloudstorage/" + method, param, 5000, Encoding.UTF8, Encoding.UTF8);
         }
     }
 }
